@@ -1,0 +1,4 @@
+namespace FenriVo
+{
+    public delegate void EmptyEventHandler();
+}
