@@ -62,6 +62,14 @@ public class MicrophoneRecord : MonoBehaviour
 
 	void SaveClip ()
 	{
+		float[] samples = new float[clip.samples * clip.channels];
+		clip.GetData (samples, 0);
+
+		string path = Path.Combine (Application.persistentDataPath, clip.name + ".wav");
+		using (NAudio.Wave.WaveFileWriter writer = new NAudio.Wave.WaveFileWriter (path, new NAudio.Wave.WaveFormat (clip.frequency, 16, clip.channels)))
+		{
+			writer.WriteSamples (samples, 0, samples.Length);
+		}
 	}
 
 	public void StartRecording ()

@@ -4,13 +4,13 @@ using FenriVo;
 
 public static class Tools
 {
-    public static void HexToColor(this Color c, string hex)
+    public static Color HexToColor(this Color c, string hex)
      {
        hex = hex.Replace ("#", string.Empty);
        int r = int.Parse(hex.Substring(0, 2), NumberStyles.AllowHexSpecifier);
        int g = int.Parse(hex.Substring(2, 2), NumberStyles.AllowHexSpecifier);
        int b = int.Parse(hex.Substring(4, 2), NumberStyles.AllowHexSpecifier);
-       c = new Color((float)r/255, (float)g/255, (float)b/255);
+       return new Color((float)r/255, (float)g/255, (float)b/255);
      }
 
     public static void SetActiveWithChildren(this GameObject obj, bool state)

@@ -1,0 +1,77 @@
+// Stand-in for Unity's PlayerPrefs (not Unity): the values live in one JSON file under
+// Application.persistentDataPath, written on every change, so the next run reads what this one saved.
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+    public static class PlayerPrefs
+    {
+        static Dictionary<string, string> values;
+        static string loadedFrom;
+
+        static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
+
+        // Each value is kept with its kind, "i:", "f:" or "s:", so a key reads back only as what it was set as.
+        static Dictionary<string, string> Values
+        {
+            get
+            {
+                if (loadedFrom != FilePath)
+                {
+                    loadedFrom = FilePath;
+                    values = File.Exists(FilePath)
+                        ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath))
+                        : new Dictionary<string, string>();
+                }
+                return values;
+            }
+        }
+
+        static void Set(string key, string value)
+        {
+            Values[key] = value;
+            Save();
+        }
+
+        static string Get(string key, string kind)
+        {
+            return Values.TryGetValue(key, out string value) && value.StartsWith(kind) ? value.Substring(2) : null;
+        }
+
+        public static void Save()
+        {
+            File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
+        }
+
+        public static void SetInt(string key, int value) { Set(key, "i:" + value.ToString(CultureInfo.InvariantCulture)); }
+        public static void SetFloat(string key, float value) { Set(key, "f:" + value.ToString("R", CultureInfo.InvariantCulture)); }
+        public static void SetString(string key, string value) { Set(key, "s:" + value); }
+
+        public static int GetInt(string key, int defaultValue = 0)
+        {
+            string value = Get(key, "i:");
+            return value == null ? defaultValue : int.Parse(value, CultureInfo.InvariantCulture);
+        }
+
+        public static float GetFloat(string key, float defaultValue = 0f)
+        {
+            string value = Get(key, "f:");
+            return value == null ? defaultValue : float.Parse(value, CultureInfo.InvariantCulture);
+        }
+
+        public static string GetString(string key, string defaultValue = "")
+        {
+            return Get(key, "s:") ?? defaultValue;
+        }
+
+        public static bool HasKey(string key) { return Values.ContainsKey(key); }
+
+        public static void DeleteKey(string key)
+        {
+            if (Values.Remove(key)) Save();
+        }
+    }
+}
