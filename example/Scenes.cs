@@ -140,15 +140,15 @@ public static class Scenes
         resume.tag = "BackPause";
         resume.AddComponent<Back>().SetNoActive = pauseMenu;
         Button("ChooseTrack", pauseButtons, go => { pauseButtons.SetActive(false); chooseTrack.SetActive(true); menu.SelectTrackBtn(); });
-        Button("TryAgain", pauseButtons, go => { pauseMenu.SetActive(false); menu.TryAgain(); });
         objects.SelectTrackParent = Make("TrackList", chooseTrack);
+        // TryAgain finds the track list by its tag, so it sits on the list's page, which closes after it.
+        Button("TryAgain", chooseTrack, go => { menu.TryAgain(); pauseButtons.SetActive(true); pauseMenu.SetActive(false); });
         Button("BackFromList", chooseTrack, go => menu.BackFromChooseTrack());
 
         GameObject levelComplete = Make("LevelCompleteMenu", canvas, "Untagged", false);
         objects.LevelCompleteMenu = levelComplete;
         Label("Score", Make("Panel", levelComplete));
         MenuButton("ToMain", levelComplete, back => back.BackBtn());
-        Button("Retry", levelComplete, go => { levelComplete.SetActive(false); menu.TryAgain(); });
         Button("Tracks", levelComplete, go =>
         {
             levelComplete.SetActive(false);
