@@ -461,10 +461,10 @@ public class MenuButtons : MonoBehaviour
 	
 	public void ShowFireBalls()
 	{
-		GameObject[] GO = GameObject.FindGameObjectsWithTag("Note");
-		foreach(GameObject G in GO)
+		//Hidden notes are not found by tag, so they are taken from their parent
+		foreach(Transform G in GameObject.FindGameObjectWithTag("Canvas").GetComponent<BallsGen>().Parent.transform)
 		{
-			G.SetActive(true);
+			G.gameObject.SetActive(true);
 		}
 	}
 
