@@ -128,17 +128,16 @@ public static class Scenes
         objects.InfoBtn = Make("Info", canvas);
         GameObject pauseMenu = Make("PauseMenu", canvas, "PausePanel", false);
         objects.PauseMenu = pauseMenu;
-        objects.pauseBtn = MenuButton("Pause", canvas, pause => { pauseMenu.SetActive(true); pause.PauseBtn(); });
-        GameObject backGame = MenuButton("BackGame", canvas, back => back.BackBtn());
-        backGame.tag = "BackGame";
-        backGame.AddComponent<Back>();
+        // Back maps Escape onto the pause button: no menu open, BackGame's BackBtn; else this one's, which resumes.
+        objects.pauseBtn = MenuButton("Pause", canvas, pause => { pauseMenu.SetActive(true); pause.PauseBtn(); pause.fromLevelComplete = false; });
+        objects.pauseBtn.tag = "BackPause";
+        objects.pauseBtn.AddComponent<Back>().SetNoActive = pauseMenu;
+        MenuButton("BackGame", canvas, back => back.BackBtn()).tag = "BackGame";
 
         GameObject pauseButtons = Make("Menu", pauseMenu);
         GameObject chooseTrack = Make("ChooseTrackMenu", pauseMenu, "SelectTrackMenu", false);
         objects.ChooseTrackMenu = chooseTrack;
-        GameObject resume = MenuButton("Resume", pauseButtons, back => { pauseMenu.SetActive(false); back.BackBtn(); });
-        resume.tag = "BackPause";
-        resume.AddComponent<Back>().SetNoActive = pauseMenu;
+        MenuButton("Resume", pauseButtons, back => { pauseMenu.SetActive(false); back.BackBtn(); }).tag = "BackPause";
         Button("ChooseTrack", pauseButtons, go => { pauseButtons.SetActive(false); chooseTrack.SetActive(true); menu.SelectTrackBtn(); });
         objects.SelectTrackParent = Make("TrackList", chooseTrack);
         // TryAgain finds the track list by its tag, so it sits on the list's page, which closes after it.
