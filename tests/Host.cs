@@ -30,6 +30,7 @@ public abstract class Host : IDisposable
         PlayerInfo.Name = string.Empty;
         PlayerInfo.TotalScore = 0;
         PlayerInfo.ProgressTrack = new int[9];
+        SaveLoadSystem.CurTrack = 0;
         PointsSystem.Score = 0;
         PointsSystem.PointsBonus = 1;
         MenuButtons.FromLevelComplete = false;
@@ -40,7 +41,7 @@ public abstract class Host : IDisposable
     public void Dispose()
     {
         Application.logMessageReceived -= Record;
-        Directory.Delete(Data, true);
+        if (Directory.Exists(Data)) Directory.Delete(Data, true);
     }
 
     protected static void Load(string scene)
