@@ -64,7 +64,7 @@ public class Delay : SoundEffect
 			// delay reader cursor
 			delayReader = delayWriter-delaySamples;
 			if(delayReader < 0) {
-				delayReader += bufferSize - 1;
+				delayReader += bufferSize;
 			}
 		
 			// cursor indexes

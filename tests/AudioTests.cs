@@ -95,6 +95,19 @@ public class AudioTests : Host
         if (neutral >= 0f) Assert.Equal(Tone(), Run(On(Make(effect, neutral)), Tone()));
     }
 
+    [Fact]
+    public void DelayEchoesAfterItsDelayAcrossTheBufferEnd()
+    {
+        var d = new Delay(0.0001f); // a buffer of 19 frames, a delay of 4
+        d.SetDelay(1f);
+        d.SetDecay(1f);
+        d.SetMixLevel(1f);
+        float[] s = new float[60];
+        s[34] = 1f;
+        Run(On(d), s);
+        Assert.Equal(42, Array.FindIndex(s, 36, v => v != 0f));
+    }
+
     static float Shaped(string mode, float x) { return Run(On(Make(mode, 1f)), Enumerable.Repeat(x, 4000).ToArray()).Last(); }
 
     [Fact]
