@@ -63,7 +63,6 @@ namespace UnityEngine
         /// <summary>One frame of dt seconds of real time: audio, Start, Update, LateUpdate, Invoke, Destroy, level load.</summary>
         public static void Frame(float dt)
         {
-            Time.unscaledDeltaTime = dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
             List<Component> live = LiveComponents();
