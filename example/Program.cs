@@ -83,9 +83,8 @@ public static class Program
         shown.Clear();
         foreach (KeyValuePair<string, string> entry in now) shown[entry.Key] = entry.Value;
 
-        GameObject canvas = GameObject.FindGameObjectWithTag("Canvas");
-        int pageNow = canvas == null ? -1 : canvas.GetComponent<Animator>().GetInteger("Page");
-        if (Application.loadedLevelName == "Main" && pageNow != page) Console.WriteLine("  page " + pageNow);
+        int pageNow = Application.loadedLevelName == "Main" ? GameObject.FindGameObjectWithTag("Canvas").GetComponent<Animator>().GetInteger("Page") : -1;
+        if (pageNow != page && pageNow >= 0) Console.WriteLine("  page " + pageNow);
         page = pageNow;
 
         GameObject[] notes = GameObject.FindGameObjectsWithTag("Note");
