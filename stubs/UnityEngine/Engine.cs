@@ -43,7 +43,6 @@ namespace UnityEngine
         {
             pendingLevel = null;
             foreach (GameObject root in roots.ToArray()) DestroyNow(root);
-            roots.Clear();
             Application.loadedLevelName = name;
             building = true;
             try { SceneBuilder(name); }
@@ -65,7 +64,7 @@ namespace UnityEngine
         {
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
-            List<Component> live = LiveComponents();
+            Component[] live = Object.FindObjectsOfType<Component>();
             foreach (Component c in live)
                 if (c is AudioSource source && !c.destroyed) source.Advance(dt);
             foreach (Component c in live)
@@ -93,12 +92,12 @@ namespace UnityEngine
 
         public static void Quit()
         {
-            foreach (GameObject go in SceneObjects(true)) Send(go, "OnApplicationQuit");
+            foreach (GameObject go in SceneObjects()) Send(go, "OnApplicationQuit");
         }
 
         public static void Pause(bool paused)
         {
-            foreach (GameObject go in SceneObjects(true)) Send(go, "OnApplicationPause", paused);
+            foreach (GameObject go in SceneObjects()) Send(go, "OnApplicationPause", paused);
         }
 
         /// <summary>The audio thread's call: the object's filters process the buffer in place.</summary>
@@ -128,25 +127,19 @@ namespace UnityEngine
 
         internal static void RequestLoad(string name) { pendingLevel = name; }
 
-        internal static IEnumerable<GameObject> SceneObjects(bool activeOnly)
+        /// <summary>The active objects of the loaded scene, parents before their children.</summary>
+        internal static IEnumerable<GameObject> SceneObjects()
         {
             List<GameObject> found = new List<GameObject>();
-            foreach (GameObject root in roots.ToArray()) Collect(root, activeOnly, found);
+            foreach (GameObject root in roots.ToArray()) Collect(root, found);
             return found;
         }
 
-        static void Collect(GameObject go, bool activeOnly, List<GameObject> found)
+        static void Collect(GameObject go, List<GameObject> found)
         {
-            if (activeOnly && !go.activeSelf) return;
+            if (!go.activeSelf) return;
             found.Add(go);
-            foreach (Transform child in go.transform.children) Collect(child.gameObject, activeOnly, found);
-        }
-
-        static List<Component> LiveComponents()
-        {
-            List<Component> live = new List<Component>();
-            foreach (GameObject go in SceneObjects(true)) live.AddRange(go.components);
-            return live;
+            foreach (Transform child in go.transform.children) Collect(child.gameObject, found);
         }
 
         internal static void Added(Component c)

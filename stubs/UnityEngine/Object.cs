@@ -29,7 +29,7 @@ namespace UnityEngine
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             List<T> found = new List<T>();
-            foreach (GameObject go in Engine.SceneObjects(true))
+            foreach (GameObject go in Engine.SceneObjects())
                 foreach (Component c in go.components)
                     if (c is T match) found.Add(match);
             return found.ToArray();
@@ -122,14 +122,14 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
-            foreach (GameObject go in Engine.SceneObjects(true))
+            foreach (GameObject go in Engine.SceneObjects())
                 if (go.name == name) return go;
             return null;
         }
 
         public static GameObject FindGameObjectWithTag(string tag)
         {
-            foreach (GameObject go in Engine.SceneObjects(true))
+            foreach (GameObject go in Engine.SceneObjects())
                 if (go.tag == tag) return go;
             return null;
         }
@@ -137,7 +137,7 @@ namespace UnityEngine
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             List<GameObject> found = new List<GameObject>();
-            foreach (GameObject go in Engine.SceneObjects(true))
+            foreach (GameObject go in Engine.SceneObjects())
                 if (go.tag == tag) found.Add(go);
             return found.ToArray();
         }
