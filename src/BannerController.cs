@@ -22,6 +22,7 @@ public class BannerController : MonoBehaviour {
                 GameObject.Find("GameOverPanel") == null)
             {
                 GameObject.FindGameObjectWithTag("Canvas").GetComponent<MenuButtons>().PauseBtn();
+                GameObject.FindGameObjectWithTag("Canvas").GetComponent<MenuButtons>().fromLevelComplete = false;
                 GameObject.FindGameObjectWithTag("Canvas").GetComponent<GameObjectsGame>().PauseMenu.SetActive(true);
             }
         }

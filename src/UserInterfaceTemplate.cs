@@ -12,10 +12,10 @@ public class UserInterfaceTemplate : MonoBehaviour
         EventDelegate.Add(_Obj.AddComponent<UIButton>().onClick, delegate(){
             //This part will work when this button is clicked
             Tools.ResetColorParametrs(_Obj.GetComponent<UIButton>());
-            Tools.AMAnaliticsListenOnClickEvent(_Obj.GetComponent<UIButton>(), _Obj.name);
             
             Debug.Log(_Obj.name + " pressed");
         });
+        Tools.AMAnaliticsListenOnClickEvent(_Obj.GetComponent<UIButton>(), _Obj.name);
     }
     /************************/
 

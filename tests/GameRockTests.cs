@@ -299,13 +299,19 @@ public class GameRockTests : Host
 
     // Job 22
     [Fact]
-    public void BannerClickWhileMusicPlaysPausesTheGame()
+    public void BannerClickWhileMusicPlaysPausesTheGameEvenAfterLevelComplete()
     {
-        Open(start: true);
+        Open();
+        Game.LevelCompleteMenu.SetActive(true);
+        Click("Tracks");
+        Click("Play", "Track 2");
         Engine.Run(6f);
         Ads.AdNetwork.ClickBanner();
         Assert.True(Game.PauseMenu.activeSelf);
         Assert.False(Time.timeScale > 0f || Balls.AS[0].isPlaying);
+        Click("Resume");
+        Assert.False(Game.LevelCompleteMenu.activeSelf);
+        Assert.True(Time.timeScale == 1f && Balls.AS[0].isPlaying);
     }
 
     [Fact]

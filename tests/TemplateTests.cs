@@ -77,7 +77,11 @@ public class TemplateTests : Host
         ui.SetAnchors(box, 5f, 6f, 0.5f, 0.25f);
         Assert.Equal(new Vector2(0.5f, 0.25f), box.GetComponent<UIAnchor>().relativeOffset);
         ui.AddButton(box);
-        box.SendMessage("OnClick");
+        for (int clicks = 1; clicks <= 3; clicks++)
+        {
+            box.SendMessage("OnClick");
+            Assert.Equal(clicks, Log.Count(l => l == "Analytics: button click Box"));
+        }
         Assert.Contains("Box pressed", Log);
     }
 
