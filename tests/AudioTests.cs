@@ -67,8 +67,6 @@ public class AudioTests : Host
         Assert.Equal(Tone(), Filtered(rack, Tone()));
         float[] o = Filtered(rack, Tone(4f));
         Assert.Equal((-1f, 1f), (o.Min(), o.Max()));
-        Engine.Pause(true); // the first pause message is skipped
-        Assert.NotEqual(Tone(4f), Filtered(rack, Tone(4f)));
         Engine.Pause(true);
         Assert.Equal(Tone(4f), Filtered(rack, Tone(4f)));
         Engine.Pause(false);

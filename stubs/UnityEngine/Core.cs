@@ -37,7 +37,7 @@ namespace UnityEngine
         /// <summary>Set by the host: the device's language.</summary>
         public static SystemLanguage systemLanguage = SystemLanguage.English;
 
-        static string dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "unity-stand-in");
+        static string dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "unity-stand-in");
 
         /// <summary>Where saved data lives, made when first asked for; the host may point it elsewhere.</summary>
         public static string persistentDataPath

@@ -160,6 +160,8 @@ namespace UnityEngine
             {
                 mb.awoken = true;
                 Call(mb, "Awake");
+                // Unity sends this to each script just after its Awake.
+                Call(mb, "OnApplicationPause", false);
             }
         }
 
