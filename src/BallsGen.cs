@@ -29,6 +29,7 @@ public class BallsGen : MonoBehaviour
 
 	private float lastAv;
 	private float lastAvUpdateTime;
+	private bool levelCompleted;
 
 
 	void Start ()
@@ -78,12 +79,13 @@ public class BallsGen : MonoBehaviour
 				lastAv = avg;
 			}
 		
-			// The track counts as complete once fewer than 0.5 s of it remain.
-			if (AS [0].clip.length - AS [0].time <= 0.5f) {
+			// The track counts as complete once fewer than 0.5 s of it remain, once a start.
+			if (!levelCompleted && AS [0].clip.length - AS [0].time <= 0.5f) {
+				levelCompleted = true;
 				PlayerInfo.ProgressTrack [SaveLoadSystem.CurTrack] = 1;
 				// Keys carry the player name, so each name keeps its own progress and score.
 				PlayerPrefs.SetInt (PlayerInfo.Name + "ProgressTrack" + SaveLoadSystem.CurTrack, 1);
-				PlayerPrefs.SetInt (PlayerInfo.Name + "TotalScore", PointsSystem.Score);
+				PlayerPrefs.SetInt (PlayerInfo.Name + "TotalScore", PointsSystem.TotalScore);
 				GameObject LevelCompleteMenu = GameObject
 			.FindGameObjectWithTag ("Canvas")
 			.GetComponent<GameObjectsGame> ().LevelCompleteMenu;
@@ -158,6 +160,7 @@ public class BallsGen : MonoBehaviour
 		CancelInvoke ("PlayMusic");
 		CancelInvoke ("StartTextChanger");
 		TimeToStart = 3;       
+		levelCompleted = false;
 		foreach (AudioSource BeginAS in AS) {
 		    BeginAS.Stop ();
 		}

@@ -72,7 +72,7 @@ public class Delay : SoundEffect
 			
 			indexPrevious = delayReader - 1;
 			if(indexPrevious < 0) {
-				indexPrevious += bufferSize - 1;
+				indexPrevious += bufferSize;
 			}
 			
 		

@@ -61,7 +61,7 @@ public class Distortion : SoundEffect
 		case DistortionMode.Logarithmic:
 			float baseLog = 1.1f + 100 * _gain;
 			// An input magnitude of 1 maps to an output of ±1.
-			return Mathf.Sign(value) * Mathf.Log(1 + Mathf.Abs(value), baseLog) / Mathf.Log(2, baseLog);
+			return Mathf.Sign(value) * Mathf.Log(1 + (baseLog - 1) * Mathf.Abs(value), baseLog);
 			
 		}
 		

@@ -179,7 +179,7 @@ public class MenuButtons : MonoBehaviour
 				StaticText.tempStyle = "Alternative";
 				Debug.Log (StaticText.tempStyle);
 
-				SaveLoadSystem.CurTrack = 8;StaticText.tempTrack = "Track: "+2;
+				SaveLoadSystem.CurTrack = 8;StaticText.tempTrack = "Track: "+1;
 			}
 			
 			PointsSystem.Health = 1f;
@@ -576,7 +576,7 @@ public class MenuButtons : MonoBehaviour
 		//Alternative
 		if(PlayerInfo.ProgressTrack[8]==0)
 		{StaticObjects._TrackNum[3].text="Track 1 - ";}
-		else{StaticObjects._TrackNum[3].text="Track 2 - ";}
+		else{StaticObjects._TrackNum[3].text="Track 1 - ";}
 	}
 
 	void InitNewTrack(string name, int num)

@@ -49,7 +49,7 @@ public class MicrophoneRecord : MonoBehaviour
 
 	void TrimClip ()
 	{
-		int lastPos = (int) ((clip.samples / clip.length) * recordingTime);
+		int lastPos = (int) ((clip.samples / clip.length) * Mathf.Min (recordingTime, clip.length));
 
 		float[] samples = new float[lastPos];
 		clip.GetData (samples, 0);

@@ -79,11 +79,11 @@ public class Parser : MonoBehaviour
 
         if (build_languages.Count > 1)
         {
-            Localization.language = languages[0];
+            Localization.language = build_languages.Contains(languages[0]) ? languages[0] : build_languages[0];
 
             for (int i = 0; i < languages.Length; ++i)
             {
-                if (Application.systemLanguage == sys_languages[i])
+                if (Application.systemLanguage == sys_languages[i] && build_languages.Contains(languages[i]))
                 {
                     Localization.language = languages[i];
                     break;
@@ -91,7 +91,7 @@ public class Parser : MonoBehaviour
             }
         }
         else
-            Localization.language = languages[GetLangIndex(build_languages[0])];
+            Localization.language = build_languages[0];
     }
 
     int GetLangIndex(string lang)

@@ -56,6 +56,8 @@ public static class Tools
 
     public static void AMAnaliticsListenInAppEnterEvent(this UIButton b)
     {
-        EventManager.InappShopButtonClick();
+        EventDelegate.Add(b.onClick, delegate(){
+            EventManager.InappShopButtonClick();
+        });
     }
 }

@@ -106,13 +106,14 @@ public class AudioTests : Host
         Assert.Equal(42, Array.FindIndex(s, 36, v => v != 0f));
     }
 
-    static float Shaped(string mode, float x) { return Run(On(Make(mode, 1f)), Enumerable.Repeat(x, 4000).ToArray()).Last(); }
+    static float Shaped(string mode, float x, float gain = 1f) { return Run(On(Make(mode, gain)), Enumerable.Repeat(x, 4000).ToArray()).Last(); }
 
     [Fact]
     public void LinearDistortionClipsAndLogarithmicDoesNot()
     {
         Assert.Equal(Shaped("Linear", 0.3f), Shaped("Linear", 0.9f), 3);
-        Assert.True(Shaped("Logarithmic", 0.3f) < Shaped("Logarithmic", 0.9f) - 0.3f);
+        Assert.True(Shaped("Logarithmic", 0.3f) < Shaped("Logarithmic", 0.9f) - 0.2f);
+        Assert.True(Shaped("Logarithmic", 0.3f, 0f) < Shaped("Logarithmic", 0.3f) - 0.3f);
     }
 
     [Fact]
@@ -199,6 +200,11 @@ public class AudioTests : Host
         byte[] wav = File.ReadAllBytes(Path.Combine(Data, "RecordedSound.wav"));
         Assert.Equal((16, 16383), (BitConverter.ToInt16(wav, 34), BitConverter.ToInt16(wav, wav.Length - 2)));
         Assert.InRange((wav.Length - 44) / 2, 44000, 44200);
+        mic.MAX_REC_TIME = 1;
+        mic.StartRecording();
+        Engine.Run(2f);
+        mic.StopRecording();
+        Assert.Equal(44100, (new FileInfo(Path.Combine(Data, "RecordedSound.wav")).Length - 44) / 2);
     }
 
     [Fact]

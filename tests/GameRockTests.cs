@@ -94,6 +94,7 @@ public class GameRockTests : Host
         SaveLoadSystem.CurTrack = 1;
         Open(start: true);
         PointsSystem.Score = 120;
+        PointsSystem.TotalScore = 1200;
         Engine.Run(24.6f);
         Assert.False(Game.LevelCompleteMenu.activeSelf);
         Engine.Run(0.3f);
@@ -101,7 +102,8 @@ public class GameRockTests : Host
         Assert.Equal("Score: 120", TextOf("Score"));
         Assert.Equal(1, PlayerInfo.ProgressTrack[1]);
         Assert.Equal(1, PlayerPrefs.GetInt("AlProgressTrack1"));
-        Assert.Equal(120, PlayerPrefs.GetInt("AlTotalScore"));
+        Assert.Equal(1200, PlayerPrefs.GetInt("AlTotalScore"));
+        Assert.Single(Log, "Ad: interstitial shown");
     }
 
     // Job 15

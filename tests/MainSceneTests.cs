@@ -266,7 +266,7 @@ public class MainSceneTests : Host
     [InlineData("HeavyMetalLevel", "", 5, "Track: 1")]
     [InlineData("HeavyMetalLevel", "5", 6, "Track: 2")]
     [InlineData("HeavyMetalLevel", "56", 7, "Track: 3")]
-    [InlineData("Alternative", "", 8, null)]
+    [InlineData("Alternative", "", 8, "Track: 1")]
     public void OpenStylePicksTheNextUnfinishedTrack(string style, string done, int track, string label)
     {
         Profile(0, "Ann", 0, done);
@@ -291,7 +291,9 @@ public class MainSceneTests : Host
 
     [Theory]
     [InlineData("DE,FR", "DE,FR", SystemLanguage.French, "FR", null)]
-    [InlineData("DE,FR", "DE,FR", SystemLanguage.Unknown, "EN", null)]
+    [InlineData("DE,FR", "DE,FR", SystemLanguage.Russian, "DE", null)]
+    [InlineData("EN,DE", "DE,EN", SystemLanguage.Russian, "EN", null)]
+    [InlineData("EN,NL", "NL", SystemLanguage.English, "NL", null)]
     [InlineData("EN,DE", "DE,XX", SystemLanguage.English, "DE", "Error")]
     [InlineData(null, "DE", SystemLanguage.English, null, "Warning")]
     public void ParserChoosesAmongBuildLanguages(string available, string build, SystemLanguage system, string language, string logged)

@@ -167,9 +167,9 @@ public class TemplateTests : Host
         b.ResetColorParametrs();
         Assert.All(new[] { b.defaultColor, b.hover, b.pressed, b.disabledColor }, x => Assert.Equal(Color.white, x));
         b.AMAnaliticsListenOnClickEvent("Shop");
+        b.AMAnaliticsListenInAppEnterEvent();
         b.gameObject.SendMessage("OnClick");
         Assert.Contains("Analytics: button click Shop", Log);
-        b.AMAnaliticsListenInAppEnterEvent();
         Assert.Contains("Analytics: in-app shop button click", Log);
     }
 
