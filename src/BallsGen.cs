@@ -79,7 +79,7 @@ public class BallsGen : MonoBehaviour
 				lastAv = avg;
 			}
 		
-			// The track counts as complete once fewer than 0.5 s of it remain, once a start.
+			// The track counts as complete, once per start, when fewer than 0.5 s of it remain.
 			if (!levelCompleted && AS [0].clip.length - AS [0].time <= 0.5f) {
 				levelCompleted = true;
 				PlayerInfo.ProgressTrack [SaveLoadSystem.CurTrack] = 1;
