@@ -573,10 +573,8 @@ public class MenuButtons : MonoBehaviour
 		else if(PlayerInfo.ProgressTrack[6]==0)
 		{StaticObjects._TrackNum[2].text="Track 2 - ";}
 		else{StaticObjects._TrackNum[2].text="Track 3 - ";}
-		//Alternative
-		if(PlayerInfo.ProgressTrack[8]==0)
-		{StaticObjects._TrackNum[3].text="Track 1 - ";}
-		else{StaticObjects._TrackNum[3].text="Track 1 - ";}
+		//Alternative: its one track
+		StaticObjects._TrackNum[3].text="Track 1 - ";
 	}
 
 	void InitNewTrack(string name, int num)

@@ -93,12 +93,4 @@ public class Parser : MonoBehaviour
         else
             Localization.language = build_languages[0];
     }
-
-    int GetLangIndex(string lang)
-    {
-        for (int i = 0; i < languages.Length; ++i)
-            if (lang == languages[i])
-                return i;
-        return -1;
-    }
 }
