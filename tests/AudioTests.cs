@@ -48,7 +48,6 @@ public class AudioTests : Host
 
     static float[] Filtered(EffectRack rack, float[] d) { Engine.AudioFilterRead(rack.gameObject, d, 2); return d; }
 
-    // Job 27
     [Fact]
     public void EffectRackRunsDelayThenReverbAsItsFieldsSay()
     {
@@ -73,7 +72,6 @@ public class AudioTests : Host
         Assert.NotEqual(Tone(4f), Filtered(rack, Tone(4f)));
     }
 
-    // Job 28
     [Theory]
     [InlineData("Delay", 1f, 0f)]
     [InlineData("Reverb", 1f, 0f)]
@@ -149,7 +147,6 @@ public class AudioTests : Host
         for (int o = 1; o < 4; o++) Assert.True(Gain(0, o, 0.2f) < 0.5f * Gain(0, o - 1, 0.2f));
     }
 
-    // Job 29
     [Fact]
     public void EqualizerSlidersSendTwiceTheirNonZeroValue()
     {
@@ -170,7 +167,6 @@ public class AudioTests : Host
         Assert.Equal(0.2f, sent);
     }
 
-    // Job 30
     [Fact]
     public void KnobTurnsWithinItsRangeAndResetsOnDoubleClick()
     {
@@ -186,7 +182,6 @@ public class AudioTests : Host
         Assert.Equal((0.5f, 5), (knob.value, changes));
     }
 
-    // Job 31
     [Fact]
     public void MicrophoneRecordSavesA16BitWav()
     {

@@ -27,7 +27,6 @@ public class GameRockTests : Host
         Click("ChooseTrack");
     }
 
-    // Job 12
     [Fact]
     public void StartCountsDownAndPlaysTheChosenTrack()
     {
@@ -59,7 +58,6 @@ public class GameRockTests : Host
         Assert.True(Balls.AS[0].isPlaying && pause.activeSelf && info.activeSelf);
     }
 
-    // Job 13
     [Fact]
     public void BeatsSpawnNotesUnderNotes()
     {
@@ -87,7 +85,6 @@ public class GameRockTests : Host
         Assert.True(seen.Count > 5);
     }
 
-    // Job 14
     [Fact]
     public void FinishedTrackIsSavedForTheProfileWithItsScore()
     {
@@ -106,7 +103,6 @@ public class GameRockTests : Host
         Assert.Single(Log, "Ad: interstitial shown");
     }
 
-    // Job 15
     [Fact]
     public void BackGameSavesScoreAndVolumesAndLoadsMain()
     {
@@ -160,7 +156,6 @@ public class GameRockTests : Host
         Assert.Equal("Main", Application.loadedLevelName);
     }
 
-    // Job 16
     [Fact]
     public void TrackListMarksDoneTracksAndARowStartsItsTrack()
     {
@@ -209,7 +204,6 @@ public class GameRockTests : Host
         Assert.False(Game.PauseMenu.activeSelf || Game.ChooseTrackMenu.activeSelf || MenuButtons.FromLevelComplete);
     }
 
-    // Job 17
     [Fact]
     public void TryAgainClearsNotesAndPointsAndRestarts()
     {
@@ -229,7 +223,6 @@ public class GameRockTests : Host
         Assert.True(Balls.AS[0].isPlaying);
     }
 
-    // Job 18
     [Fact]
     public void PointBonusPlaysItsSoundAndRaisesTheMultiplier()
     {
@@ -255,7 +248,6 @@ public class GameRockTests : Host
         Assert.Equal("X5", TextOf("PointsBonus"));
     }
 
-    // Job 19
     [Fact]
     public void NotesAreDestroyedHiddenAndShown()
     {
@@ -273,7 +265,6 @@ public class GameRockTests : Host
         foreach (Transform n in Notes) Assert.True(n.gameObject.activeSelf);
     }
 
-    // Job 20
     [Fact]
     public void FreezeOffRestoresPitchTimeAndCamera()
     {
@@ -287,7 +278,6 @@ public class GameRockTests : Host
         Assert.False(cam.GetComponent<Vortex>().enabled || cam.GetComponent<NoiseAndScratches>().enabled);
     }
 
-    // Job 21
     [Fact]
     public void StartingATrackFillsTheHealthBar()
     {
@@ -299,7 +289,6 @@ public class GameRockTests : Host
         Assert.Equal(1f, health.fillAmount);
     }
 
-    // Job 22
     [Fact]
     public void BannerClickWhileMusicPlaysPausesTheGameEvenAfterLevelComplete()
     {
@@ -339,7 +328,6 @@ public class GameRockTests : Host
         Assert.True(Game.PauseMenu.activeSelf && Time.timeScale == 0f);
     }
 
-    // Job 23
     [Fact]
     public void GuitarAddsTheChosenPartEvery095s()
     {
@@ -353,7 +341,6 @@ public class GameRockTests : Host
         foreach (Transform part in guitar.transform) Assert.Equal("Five(Clone)", part.name);
     }
 
-    // Job 24
     [Fact]
     public void SelfDestroyRemovesItsObjectAfterItsTime()
     {
@@ -364,7 +351,6 @@ public class GameRockTests : Host
         Assert.Null(GameObject.Find("Spark"));
     }
 
-    // Job 25
     [Fact]
     public void SpectrumBarsFollowTheSourcesSpectrum()
     {
@@ -382,7 +368,6 @@ public class GameRockTests : Host
         for (int i = 0; i < 64; i++) Assert.Equal(Mathf.Clamp01(spectrum[i] * 10), bars.transform.GetChild(i).GetComponent<Image>().fillAmount);
     }
 
-    // Job 26
     [Fact]
     public void TrackDataSeeksAndLogsTheTime()
     {

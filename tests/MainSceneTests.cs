@@ -24,7 +24,6 @@ public class MainSceneTests : Host
 
     static string Labels(Text[] texts) { return string.Join(",", Array.ConvertAll(texts, t => t.text)); }
 
-    // Job 1
     [Fact]
     public void SpawnPageSetsThePageAndEscapeGoesBack()
     {
@@ -37,7 +36,6 @@ public class MainSceneTests : Host
         Assert.Equal(0, Page);
     }
 
-    // Job 2
     [Fact]
     public void NewPlayerSavesAndShowsTheProfileAndCancelEmptiesTheField()
     {
@@ -56,7 +54,6 @@ public class MainSceneTests : Host
         Assert.Equal("", Canvas<StaticObjects>().InputPlayerName.text);
     }
 
-    // Job 3
     [Fact]
     public void OpenAndBackToProfilesListEveryProfile()
     {
@@ -71,7 +68,6 @@ public class MainSceneTests : Host
         Assert.Equal("Alice,Bob,Carol", Rows(StaticObjects._PlayerNameParent));
     }
 
-    // Job 4
     [Fact]
     public void OpenProfileLoadsAndShowsItsProgress()
     {
@@ -87,7 +83,6 @@ public class MainSceneTests : Host
         Assert.Equal(0, Page);
     }
 
-    // Job 5
     [Fact]
     public void DeleteProfileRemovesItsKeysAndRowAndClosesTheGap()
     {
@@ -106,7 +101,6 @@ public class MainSceneTests : Host
         Assert.Equal("0%,0%,0%,0%", Labels(StaticObjects._ProgressStyle));
     }
 
-    // Job 6
     [Fact]
     public void ScoresListNamesScoresAndTitles()
     {
@@ -119,7 +113,6 @@ public class MainSceneTests : Host
         Assert.Equal("Beginner", Rows(StaticObjects._ScoresParent, "Title"));
     }
 
-    // Job 7
     [Fact]
     public void OpenStyleShowsLoadingAndStartsTheFirstTrack()
     {
@@ -134,7 +127,6 @@ public class MainSceneTests : Host
         Assert.Equal("Track: 1", TextOf("Track"));
     }
 
-    // Job 8
     [Fact]
     public void VolumeReadsTogglesAndSavesOnQuit()
     {
@@ -152,7 +144,6 @@ public class MainSceneTests : Host
         Assert.Equal(0f, PlayerPrefs.GetFloat("Effect", 1f));
     }
 
-    // Job 9
     [Fact]
     public void FollowUsButtonsOpenTheirLinks()
     {
@@ -181,14 +172,12 @@ public class MainSceneTests : Host
         return Localization.language;
     }
 
-    // Job 10
     [Fact]
     public void ParserSetsTheOneBuildLanguage()
     {
         Assert.Equal("DE", Language("EN,DE", "DE"));
     }
 
-    // Job 11
     [Fact]
     public void ProfilesSavedInOneRunAreListedInTheNext()
     {

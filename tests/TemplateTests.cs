@@ -18,7 +18,6 @@ public class TemplateTests : Host
         return f;
     }
 
-    // Job 9
     [Fact]
     public void FollowUsOpensAndClosesItsListAndOpensALink()
     {
@@ -53,7 +52,6 @@ public class TemplateTests : Host
         Assert.Equal("DE", Localization.language);
     }
 
-    // Job 32
     [Fact]
     public void TemplateMakesTheParts()
     {
@@ -98,7 +96,6 @@ public class TemplateTests : Host
         return p;
     }
 
-    // Job 33
     [Fact]
     public void UpdatePopupClosesAndHoldsTheBackKeyMeanwhile()
     {
@@ -130,7 +127,6 @@ public class TemplateTests : Host
         Assert.Equal(2, Log.Count(l => l.StartsWith("Warning: MAD TEMPLATE WARNING: Check back button")));
     }
 
-    // Job 34
     [Fact]
     public void ViewportFitsItsCameraToTheMarkers()
     {
@@ -145,7 +141,6 @@ public class TemplateTests : Host
         Assert.Equal(new[] { 0.25f, 0.25f, 0.5f, 0.5f, 0.5f }, new[] { c.rect.x, c.rect.y, c.rect.width, c.rect.height, c.orthographicSize }.Select(f => MathF.Round(f, 4)));
     }
 
-    // Job 35
     [Fact]
     public void ToolsConvertSetMoveAndTrack()
     {
@@ -173,7 +168,6 @@ public class TemplateTests : Host
         Assert.Contains("Analytics: in-app shop button click", Log);
     }
 
-    // Job 36
     [Fact]
     public void MyButtonRunsItsOnClickListWhenClicked()
     {
