@@ -211,7 +211,7 @@ public class BallsGen : MonoBehaviour
 
 	void CreateNote (int Num)
 	{ 
-		GameObject BallSpawn = Instantiate (BallPrefab [Num]) as GameObject;
+		GameObject BallSpawn = Instantiate (BallPrefab [Num]);
 		BallSpawn.transform.SetParent (Parent.transform, false);
 	}
 	//Banner Callbacks

@@ -42,17 +42,17 @@ public class Equalizer : SoundEffect
 				    if(n==0) {
 					
 					band_filter[n][i].SetFilterMode(Filter.FilterMode.LowPass);
-					band_filter[n][i].SetFilterOrder((Filter.FilterOrder) (N_BANDS == 3 ? 0 : 2));
+					band_filter[n][i].SetFilterOrder(N_BANDS == 3 ? Filter.FilterOrder.First_6db_oct : Filter.FilterOrder.Third_18db_oct);
 					
 				} else if (n == N_BANDS-1) {
 					
 					band_filter[n][i].SetFilterMode(Filter.FilterMode.HighPass);
-					band_filter[n][i].SetFilterOrder((Filter.FilterOrder) (N_BANDS == 3 ? 0 : 3));
+					band_filter[n][i].SetFilterOrder(N_BANDS == 3 ? Filter.FilterOrder.First_6db_oct : Filter.FilterOrder.Fourth_24db_oct);
 					
 				} else {
 					
 					band_filter[n][i].SetFilterMode(Filter.FilterMode.BandPass);
-					band_filter[n][i].SetFilterOrder((Filter.FilterOrder) (N_BANDS == 3 ? 1 : 1));
+					band_filter[n][i].SetFilterOrder(Filter.FilterOrder.Second_12db_oct);
 					
 				}
 				

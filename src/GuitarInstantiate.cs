@@ -37,7 +37,7 @@ public class GuitarInstantiate : MonoBehaviour {
 	
 	void CreateCopy(GameObject Prefab,GameObject Parent)
 	{
-		GameObject _GuitarPart = Instantiate(Prefab) as GameObject;
+		GameObject _GuitarPart = Instantiate(Prefab);
 		_GuitarPart.transform.SetParent(Parent.transform);
 	}
 }

@@ -65,10 +65,10 @@ public class MenuButtons : MonoBehaviour
 			SO.InputPlayerName.text = string.Empty;
 			SetTracksOnLevels();
 
-			StaticObjects._ProgressStyle[0].text = (int)((((float)PlayerInfo.ProgressTrack[0]+(float)PlayerInfo.ProgressTrack[1]+(float)PlayerInfo.ProgressTrack[2])/3f)*100f)+"%";
-			StaticObjects._ProgressStyle[1].text = (int)((((float)PlayerInfo.ProgressTrack[3]+(float)PlayerInfo.ProgressTrack[4])/2f)*100f)+"%";
-			StaticObjects._ProgressStyle[2].text = (int)((((float)PlayerInfo.ProgressTrack[5]+(float)PlayerInfo.ProgressTrack[6]+(float)PlayerInfo.ProgressTrack[7])/3f)*100f)+"%";
-			StaticObjects._ProgressStyle[3].text = (int)(((float)PlayerInfo.ProgressTrack[8])*100f)+"%";
+			StaticObjects._ProgressStyle[0].text = (int)(((PlayerInfo.ProgressTrack[0]+PlayerInfo.ProgressTrack[1]+PlayerInfo.ProgressTrack[2])/3f)*100f)+"%";
+			StaticObjects._ProgressStyle[1].text = (int)(((PlayerInfo.ProgressTrack[3]+PlayerInfo.ProgressTrack[4])/2f)*100f)+"%";
+			StaticObjects._ProgressStyle[2].text = (int)(((PlayerInfo.ProgressTrack[5]+PlayerInfo.ProgressTrack[6]+PlayerInfo.ProgressTrack[7])/3f)*100f)+"%";
+			StaticObjects._ProgressStyle[3].text = (int)(PlayerInfo.ProgressTrack[8]*100f)+"%";
 
 			SpawnPage(6);
 		}
@@ -88,10 +88,10 @@ public class MenuButtons : MonoBehaviour
 			Debug.Log("ProgressTrack["+i+"] = "+PlayerInfo.ProgressTrack[i]);
 		}
 
-		StaticObjects._ProgressStyle[0].text = (int)((((float)PlayerInfo.ProgressTrack[0]+(float)PlayerInfo.ProgressTrack[1]+(float)PlayerInfo.ProgressTrack[2])/3f)*100f)+"%";
-		StaticObjects._ProgressStyle[1].text = (int)((((float)PlayerInfo.ProgressTrack[3]+(float)PlayerInfo.ProgressTrack[4])/2f)*100f)+"%";
-		StaticObjects._ProgressStyle[2].text = (int)((((float)PlayerInfo.ProgressTrack[5]+(float)PlayerInfo.ProgressTrack[6]+(float)PlayerInfo.ProgressTrack[7])/3f)*100f)+"%";
-		StaticObjects._ProgressStyle[3].text = (int)(((float)PlayerInfo.ProgressTrack[8])*100f)+"%";
+		StaticObjects._ProgressStyle[0].text = (int)(((PlayerInfo.ProgressTrack[0]+PlayerInfo.ProgressTrack[1]+PlayerInfo.ProgressTrack[2])/3f)*100f)+"%";
+		StaticObjects._ProgressStyle[1].text = (int)(((PlayerInfo.ProgressTrack[3]+PlayerInfo.ProgressTrack[4])/2f)*100f)+"%";
+		StaticObjects._ProgressStyle[2].text = (int)(((PlayerInfo.ProgressTrack[5]+PlayerInfo.ProgressTrack[6]+PlayerInfo.ProgressTrack[7])/3f)*100f)+"%";
+		StaticObjects._ProgressStyle[3].text = (int)(PlayerInfo.ProgressTrack[8]*100f)+"%";
 		GameObject.FindGameObjectWithTag("Canvas").GetComponent<StaticObjects>().CurPlayerName.text = PlayerInfo.Name;
 		SetTracksOnLevels();
 		SpawnPage(0);
@@ -546,7 +546,7 @@ public class MenuButtons : MonoBehaviour
 			Player.transform.FindChild("Name").GetComponent<Text>().text = name;
 			Player.transform.FindChild("Score").GetComponent<Text>().text = tempScore.ToString();	
 			
-			Debug.Log(name+"TotalScore".ToString());
+			Debug.Log(name+"TotalScore");
 			if(tempScore < 1000){Player.transform.FindChild("Title").GetComponent<Text>().text = "Beginner";}
 			else if(tempScore < 2500){Player.transform.FindChild("Title").GetComponent<Text>().text = "Curious";}
 			else if(tempScore < 5000){Player.transform.FindChild("Title").GetComponent<Text>().text = "Expert";}

@@ -41,13 +41,13 @@ public class Parser : MonoBehaviour
             build_languages = new List<string>();
             for (int i = 0; i < build_params.language.Length; ++i)
             {
-                build_languages.Add((build_params.language)[i]);
+                build_languages.Add(build_params.language[i]);
             }
 
             avaliable_languages = new List<string>();
             for (int i = 0; i < proj_info.availableLanguages.Length; ++i)
             {
-                avaliable_languages.Add((proj_info.availableLanguages)[i]);
+                avaliable_languages.Add(proj_info.availableLanguages[i]);
             }
 
             if (build_languages.Count > 0) SetLanguages();
