@@ -20,7 +20,7 @@ public class BallsGen : MonoBehaviour
 	private int TimeToStart;
 	private float lastCreated;
 	private float[] spectrumData = new float[1024];
-	private float[] SampleRates = new float[64];
+	private float[] BandLevels = new float[64];
 	
 	private float Aver;
 	private float clipTimeDifference;
@@ -48,22 +48,22 @@ public class BallsGen : MonoBehaviour
 			// The spectrum comes from AS[1], which plays the same clip 4.25 s before AS[0], so
 			// notes spawn that far ahead of the heard music.
 			AS [1].GetSpectrumData (spectrumData, 0, FFTWindow.Rectangular);
-			float u = 0f;
+			float level = 0f;
 			float avg = 0f;
 			// Bins 16, 32 ... 1008 feed bands 0..62.
 			for (int i = 16, j = 0; i < spectrumData.Length; i += 16, j++) {
 				// Levels below 1e-5 (-100 dB) count as zero. Otherwise decibels are shifted and
 				// scaled, so 0.001 gives -60 dB and then 0.4.
 				if (spectrumData [i] < 0.00001f)
-					u = 0.0f;
+					level = 0.0f;
 				else
-					u = (Mathf.Log10 (spectrumData [i]) * 20 + 100) / 100;
+					level = (Mathf.Log10 (spectrumData [i]) * 20 + 100) / 100;
 				// Each band keeps its peak and falls by 0.01 per frame, smoothing sudden drops.
-				if (SampleRates [j] < u)
-					SampleRates [j] = u;
+				if (BandLevels [j] < level)
+					BandLevels [j] = level;
 				else
-					SampleRates [j] -= 0.01f;
-				avg += SampleRates [j];
+					BandLevels [j] -= 0.01f;
+				avg += BandLevels [j];
 			}
 			avg /= 64;
 			

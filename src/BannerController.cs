@@ -38,15 +38,15 @@ public class BannerController : MonoBehaviour {
         if (Application.loadedLevelName == "Game")
         {
 
-            GameObjectsGame roberto = GameObject.FindGameObjectWithTag("Canvas").GetComponent<GameObjectsGame>();
-            if (roberto.PauseMenu.activeSelf == false && roberto.GameOverMenu.activeSelf == false &&
-                roberto.LevelCompleteMenu.activeSelf == false && roberto.ChooseTrackMenu.activeSelf == false)
+            GameObjectsGame Go = GameObject.FindGameObjectWithTag("Canvas").GetComponent<GameObjectsGame>();
+            if (Go.PauseMenu.activeSelf == false && Go.GameOverMenu.activeSelf == false &&
+                Go.LevelCompleteMenu.activeSelf == false && Go.ChooseTrackMenu.activeSelf == false)
             {
-                roberto.PauseMenu.SetActive(true);
-                roberto.pauseBtn.GetComponent<MenuButtons>().PauseBtn();
+                Go.PauseMenu.SetActive(true);
+                Go.pauseBtn.GetComponent<MenuButtons>().PauseBtn();
                 // Cleared after PauseBtn so this pause is not treated as one coming from the
                 // level-complete screen.
-                roberto.pauseBtn.GetComponent<MenuButtons>().fromLevelComplete = false;
+                Go.pauseBtn.GetComponent<MenuButtons>().fromLevelComplete = false;
             }
         }
     }
