@@ -62,6 +62,15 @@ public abstract class Host : IDisposable
 
     protected static int Page { get { return Canvas<Animator>().GetInteger("Page"); } }
 
+    /// <summary>Writes the language configs (comma-separated; a null list is left out) where Resources reads.</summary>
+    protected void Configs(string available, string build)
+    {
+        string folder = Directory.CreateDirectory(Path.Combine(Data, "AMConfigs")).FullName;
+        if (available != null) File.WriteAllText(Path.Combine(folder, "AMProjectInfo.json"), "{\"availableLanguages\":[\"" + available.Replace(",", "\",\"") + "\"]}");
+        File.WriteAllText(Path.Combine(folder, "AMBuildParams.json"), "{\"language\":[\"" + build.Replace(",", "\",\"") + "\"]}");
+        Resources.path = Data;
+    }
+
     /// <summary>Types the name into the new-profile field and presses OK.</summary>
     protected static void NewProfile(string name)
     {

@@ -162,10 +162,7 @@ public class MainSceneTests : Host
 
     string Language(string available, string build, SystemLanguage system = SystemLanguage.English)
     {
-        string folder = Directory.CreateDirectory(Path.Combine(Data, "Res", "AMConfigs")).FullName;
-        if (available != null) File.WriteAllText(Path.Combine(folder, "AMProjectInfo.json"), "{\"availableLanguages\":[\"" + available.Replace(",", "\",\"") + "\"]}");
-        File.WriteAllText(Path.Combine(folder, "AMBuildParams.json"), "{\"language\":[\"" + build.Replace(",", "\",\"") + "\"]}");
-        Resources.path = Path.Combine(Data, "Res");
+        Configs(available, build);
         Application.systemLanguage = system;
         Localization.language = null;
         Load("Main");
@@ -265,7 +262,7 @@ public class MainSceneTests : Host
         Click(style);
         Assert.Equal("GameRock", Application.loadedLevelName);
         Assert.Equal(track, SaveLoadSystem.CurTrack);
-        if (label != null) Assert.Equal(label, StaticText.tempTrack);
+        Assert.Equal(label, StaticText.tempTrack);
     }
 
     [Fact]

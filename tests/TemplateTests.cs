@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -36,10 +35,7 @@ public class TemplateTests : Host
     [Fact]
     public void BackKeyClosesFollowUsAndANewLanguageIsChosen()
     {
-        Directory.CreateDirectory(Path.Combine(Data, "AMConfigs"));
-        File.WriteAllText(Path.Combine(Data, "AMConfigs/AMProjectInfo.json"), "{ \"availableLanguages\": [\"EN\", \"DE\"] }");
-        File.WriteAllText(Path.Combine(Data, "AMConfigs/AMBuildParams.json"), "{ \"language\": [\"EN\", \"DE\"] }");
-        Resources.path = Data;
+        Configs("EN,DE", "EN,DE");
         Load("Main");
         var f = FollowUs();
         foreach (var language in new[] { SystemLanguage.English, SystemLanguage.German })
