@@ -19,11 +19,12 @@ namespace UnityEngine
         {
             get
             {
-                if (loadedFrom != FilePath)
+                string path = FilePath;
+                if (loadedFrom != path)
                 {
-                    loadedFrom = FilePath;
-                    values = File.Exists(FilePath)
-                        ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath))
+                    loadedFrom = path;
+                    values = File.Exists(path)
+                        ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(path))
                         : new Dictionary<string, string>();
                 }
                 return values;
